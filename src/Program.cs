@@ -22,12 +22,16 @@ namespace SIN2IMG
             // Only the first 64000 bytes are searched; a marker beyond that is never found.
             fsFile.Read(chunk, 0, len);
             stringChunk = ByteToString(chunk);
-            index = 0;
+            index = -1;
             StartPointint = 0;
             // The marker is searched as hex text, so an odd index means a match straddling byte
-            // boundaries; integer division then lands mid-byte. No match gives -1, and -1 / 2 is
+            // boundaries, and the search goes on past it. No match gives -1, and -1 / 2 is
             // 0, so the whole file is copied.
-            index = stringChunk.IndexOf("0300000001000000FFFF000000000000");/*magic sin metadata*/
+            do
+            {
+                index = stringChunk.IndexOf("0300000001000000FFFF000000000000", index + 1);/*magic sin metadata*/
+            }
+            while (index % 2 == 1);
             // Each byte is two hex characters, so a match at character 200 means byte offset 100.
             StartPointint = index / 2;
             fsFile.Close();

@@ -28,6 +28,7 @@ public class ProgramTests
 
     [Theory]
     [InlineData("010203")]
+    [InlineData("5858A0300000001000000FFFF000000000000B5959")] // a false match at an odd hex character
     public void ExtractWritesFromTheMarkerOn(string header)
     {
         byte[] image = Convert.FromHexString("0300000001000000FFFF000000000000").Concat("REALIMAGE"u8.ToArray()).ToArray();
