@@ -35,7 +35,7 @@ namespace SIN2IMG
             // Each byte is two hex characters, so a match at character 200 means byte offset 100.
             StartPointint = index / 2;
             fsFile.Close();
-            BinaryReader monBinaryReader = new BinaryReader(File.Open(infile, FileMode.Open));
+            BinaryReader monBinaryReader = new BinaryReader(File.Open(infile, FileMode.Open, FileAccess.Read));
             BinaryWriter monBinaryWriter = new BinaryWriter(File.Open(outfile, FileMode.Create));
             monBinaryReader.BaseStream.Seek(StartPointint, SeekOrigin.Begin);
             int monEntier = 0;
@@ -48,7 +48,7 @@ namespace SIN2IMG
 
         static void Main(string[] args)
         {
-            if (args.Length == 0)
+            if (args.Length < 2)
             {
             Console.WriteLine(" Sample Dev SE SIN2IMG, v1.02.3. (c) Sample Dev. 2010.");
             Console.WriteLine(" Usage: System.Sin System.Img");

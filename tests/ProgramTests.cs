@@ -17,12 +17,14 @@ public class ProgramTests
         return File.ReadAllBytes(outfile);
     }
 
-    [Fact]
-    public void NoArgumentsPrintsUsage()
+    [Theory]
+    [InlineData]
+    [InlineData("System.sin")] // the output file left out
+    public void MissingArgumentsPrintUsage(params string[] args)
     {
         var output = new StringWriter();
         Console.SetOut(output);
-        Run();
+        Run(args);
         Assert.Contains("Usage: System.Sin System.Img", output.ToString());
     }
 
